@@ -43,6 +43,7 @@ public class StoreManager : MonoBehaviour {
 	}
 	
 	public void wp8customAction(string _action) {
+		if (CustomAction != null) CustomAction(this, new PurchaseEventArgs { neededAction = _action });
 	}
 	
 	public static void gameQuitStatic(string message) {
