@@ -67,6 +67,7 @@ public static class Program {
 		button("btn_replay", menu.menu_go, 0, -250);
 		button("btn_share", menu.menu_go, -150, -400);
 		button("btn_invite", menu.menu_go, 150, -400);
+		button("btn_main", menu.menu_go, 0, -550);
 
 		Player.Frame(frame);
 		return screen();

@@ -22,6 +22,7 @@ public class MenuManager : MonoBehaviour {
 	
 	public void exitToMenu() {
 		menu_game.SetActive(false);
+		menu_go.SetActive(false);
 		menu_main.SetActive(true);
 		GlobalMgr.GameMgr.gameStarted=false;
 	}

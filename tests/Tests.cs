@@ -77,10 +77,11 @@ public class Tests {
 	}
 
 	[Fact]
-	public void mainMenuFromPauseThenPlayUnpaused() {
+	public void mainMenuFromPauseOrGameOver() {
 		load();
 		Assert.Equal("menu", run("tap btn_play", "tap button", "tap btn_pause", "tap btn_main"));
 		Assert.StartsWith("game level=1 time=15 ", run("tap btn_play"));
+		Assert.Equal("menu", run("wait 16", "tap btn_main"));
 	}
 
 	[Fact]
