@@ -23,7 +23,7 @@ public class Buttons : MonoBehaviour
 
     void Awake () 
     {
-        label=transform.Find("label") as Transform;
+        label=transform.Find("label");
 
         if(label!=null){
             initScale=label.localScale;
@@ -35,9 +35,9 @@ public class Buttons : MonoBehaviour
     void Start ()
     {    
         // These three objects must exist by these names when Start runs.
-        GlobalMgr = (GameObject.Find("GlobalManager") as GameObject).GetComponent<GlobalManager>();
-        GameMgr = (GameObject.Find("GameManager") as GameObject).GetComponent<GameManager>();
-        MenuMgr = (GameObject.Find("MenuManager") as GameObject).GetComponent<MenuManager>();
+        GlobalMgr = GameObject.Find("GlobalManager").GetComponent<GlobalManager>();
+        GameMgr = GameObject.Find("GameManager").GetComponent<GameManager>();
+        MenuMgr = GameObject.Find("MenuManager").GetComponent<MenuManager>();
     } // end of function Start()
 
   
