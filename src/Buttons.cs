@@ -12,7 +12,7 @@ public class Buttons : MonoBehaviour
     private Vector3 initScale;
     private Vector3 overScale;
 
-    private bool startTouhHere = false;
+    private bool startTouchHere = false;
 
     private int noActionTimer = 0;
 
@@ -47,7 +47,7 @@ public class Buttons : MonoBehaviour
     {
         if(_enabled){
         
-            startTouhHere=true;
+            startTouchHere=true;
 
             if(label!=null){
                 label.localScale=overScale;
@@ -61,10 +61,10 @@ public class Buttons : MonoBehaviour
 
     void OnMouseUpHit ()
     {
-        if(startTouhHere){
+        if(startTouchHere){
             // The label is restored before the action runs, and the action needs a press that
             // began on this button.
-            cencelHit();
+            cancelHit();
 
             if(_enabled){
                 performAction();
@@ -84,14 +84,14 @@ public class Buttons : MonoBehaviour
 
     void OnMouseCanceledHit ()
     {
-        cencelHit();
+        cancelHit();
     }
 
     //  END OF HANDLERS
     
 
-    private void cencelHit(){
-        startTouhHere=false;
+    private void cancelHit(){
+        startTouchHere=false;
 
         if(label!=null){
             label.localScale=initScale;
@@ -161,7 +161,7 @@ public class Buttons : MonoBehaviour
         // A press with no touch update for 4 frames in a row is dropped, so a lost release cannot
         // leave the label enlarged.
         if(noActionTimer>=4){ //4 frames
-            cencelHit();
+            cancelHit();
             // Pushing the counter well below zero stops the cancel from repeating every frame;
             // from -200 it takes 204 more idle frames to cancel again.
             noActionTimer=-200;

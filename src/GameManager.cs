@@ -71,12 +71,12 @@ public class GameManager : MonoBehaviour {
 		Color backColor = new Color(Random.Range(.15f,.44f),Random.Range(.15f,.44f),Random.Range(.15f,.44f),1);
 		_back.color=backColor;
 		
-		float btnAlpa = 0.5f-(float)level/20*.5f;
-		if (btnAlpa<0.06f)
+		float btnAlpha = 0.5f-(float)level/20*.5f;
+		if (btnAlpha<0.06f)
 		{
-			btnAlpa=0.06f;
+			btnAlpha=0.06f;
 		}
-		gameButton.GetComponent<tk2dSlicedSprite>().color=new Color(1f,1f,1f,btnAlpa);
+		gameButton.GetComponent<tk2dSlicedSprite>().color=new Color(1f,1f,1f,btnAlpha);
 		
 		gui_top.Find("gui_left/text").GetComponent<tk2dTextMesh>().text=level.ToString();
 		
